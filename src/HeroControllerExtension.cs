@@ -98,8 +98,7 @@ public class HeroControllerExtension : MonoBehaviour
 
     public void AddHealth(float amount)
     {
-        // Caps health at totalHealth, for example 90 + 20 with total 100 gives 100. The health bar
-        // is not refreshed here.
+        // Caps health at totalHealth, for example 90 + 20 with total 100 gives 100.
         if ((healthLeft + amount) > totalHealth)
         {
             healthLeft = totalHealth;
@@ -108,6 +107,7 @@ public class HeroControllerExtension : MonoBehaviour
         {
             healthLeft += amount;
         }
+        updateHealthBar();
     }
 
     public void HandleLandingEffect()

@@ -27,8 +27,7 @@ public class Hint_Populate_Data : MonoBehaviour
   
     IEnumerator showHint()
     {
-        // With a single hint this always matches previousHint after the first pass and retries at
-        // once without waiting.
+        // A repeat of the hint just shown is drawn again on the next frame.
         display_hintNumber = Random.Range(0, hint_data.Length);
 
         if (display_hintNumber != previousHint)
@@ -40,7 +39,7 @@ public class Hint_Populate_Data : MonoBehaviour
         }
         else
         {
-
+            yield return null;
             StartCoroutine(showHint());
         }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Rocket aimed at the first object tagged Enemy, or flown straight ahead when none is found.
+/// Rocket aimed at the closest object tagged Enemy, or flown straight ahead when none is found.
 /// </summary>
 public class HomingMissile_Launcher : MonoBehaviour
 {
@@ -65,7 +65,6 @@ public class HomingMissile_Launcher : MonoBehaviour
     }
     void fireRocket()
     {
-        // Only the first entry is checked for null; destroyed enemies later in the array are not.
         if (enemiesInScene.Length > 0 && enemiesInScene[0] != null)
         {
             closestTarget = findClosestTarget();
@@ -83,6 +82,15 @@ public class HomingMissile_Launcher : MonoBehaviour
 
     GameObject findClosestTarget()
     {
+        float closestDistance = Mathf.Infinity;
+        foreach (GameObject enemy in enemiesInScene)
+        {
+            if (enemy != null && Vector3.Distance(enemy.transform.position, transform.position) < closestDistance)
+            {
+                closestDistance = Vector3.Distance(enemy.transform.position, transform.position);
+                temp = enemy;
+            }
+        }
         return temp;
     }
 
