@@ -142,19 +142,20 @@ public class GunAutoLook : MonoBehaviour
     {
         if (other.gameObject.tag == "Enemy" && gameObject.tag == "EnemyRange")
         {
-            if (MiniGunEnemy)
+            if (MiniGunEnemy && other.name == "EnemyTruck")
             {
                 MiniGunEnemy.transform.GetChild(4).GetComponent<MiniGun_FireScript_Handler1>().fireButton_State(false);
                 MiniGun.transform.rotation = trainGunRotation;
                 MiniGunEnemy.transform.rotation = enemyGunRotation;
-
+                MiniGunEnemy = null;
 
             }
-            else if (TankEnemyUpper != null)
+            else if (TankEnemyUpper != null && other.name == "EnemyTank")
             {
 
-                // Clearing delay stops the tank's rocket fire once it leaves range.
+                // Clearing delay and the turret stops the tank's rocket fire once it leaves range.
                 TankEnemyUpper.transform.GetComponent<TankRocketLaunch>().delay = false;
+                TankEnemyUpper = null;
             }
 
             miniGun_Default_Postion();

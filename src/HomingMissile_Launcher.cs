@@ -116,7 +116,7 @@ public class HomingMissile_Launcher : MonoBehaviour
         {
             col.gameObject.GetComponent<CarHealthExtension>().applyDamage(Random.Range(2f, 5f));
         }
-        else if (col.transform.tag == "Enemy" && transform.tag == "Rocket")
+        else if (col.transform.tag == "Enemy" && transform.tag == "Rocket" && col.gameObject.GetComponent<CarHealthExtension>())
         {
             col.gameObject.GetComponent<CarHealthExtension>().applyDamage(Random.Range(200f, 220f));
         }
@@ -140,9 +140,10 @@ public class HomingMissile_Launcher : MonoBehaviour
         GameObject eff = (GameObject)Instantiate(explosion, transform.position, transform.rotation);
         GetComponent<AudioSource>().Play();
 
-        // The rocket is hidden instead of destroyed so its explosion sound can play; it and the
-        // effect are removed after 5 seconds.
+        // The rocket is hidden and stops colliding instead of being destroyed so its explosion
+        // sound can play; it and the effect are removed after 5 seconds.
         gameObject.GetComponent<MeshRenderer>().enabled = false;
+        gameObject.GetComponent<Collider>().enabled = false;
         gameObject.transform.GetChild(0).gameObject.SetActive(false);
         Destroy(eff, 5.0f);
         Destroy(gameObject, 5.0f);

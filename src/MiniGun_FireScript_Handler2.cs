@@ -75,6 +75,7 @@ public class MiniGun_FireScript_Handler2 : MonoBehaviour {
             if (!once)
             {
                 once = true;
+                StopCoroutine("spawnEmptyBullets");
                 StartCoroutine("spawnEmptyBullets");
             }
 
@@ -157,8 +158,7 @@ public class MiniGun_FireScript_Handler2 : MonoBehaviour {
    
     void fireBarrel_Rotation()
     {
-        miniGun_FrontSideRotator.transform.Rotate(miniGun_FrontSideRotator.transform.rotation.x, miniGun_FrontSideRotator.transform.rotation.y,
-       (miniGun_FrontSideRotator.transform.rotation.z + Time.deltaTime * barrelRotationSpeed));
+        miniGun_FrontSideRotator.transform.Rotate(0, 0, Time.deltaTime * barrelRotationSpeed);
 
     }
 

@@ -106,6 +106,7 @@ namespace UnityEngine
     {
         public float radius = 1f;
         public bool isTrigger;
+        public bool enabled = true;
     }
 
     public class Collision

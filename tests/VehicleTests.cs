@@ -96,6 +96,19 @@ public class VehicleTests
         Assert.Equal(1, level.truckGun.transform.parent.forward.z, 0.001);
         Assert.False(level.gameplay.fireButtonInRange.activeSelf);
         Assert.False(level.gameplay.rocketButtonInRange.activeSelf);
+
+        float truckHealth = level.truckHealth.healthLeft;
+        level.tank.transform.position = new Vector3(25, 0, 0);
+        Level.Run(0.1f);
+        Assert.Equal(truckHealth, level.truckHealth.healthLeft);
+        Assert.False(level.truckGun.gunStartFiring);
+        level.tank.transform.position = new Vector3(300, 0, 0);
+        Level.Run(2);
+        float tankHealth = level.tankHealth.healthLeft;
+        level.truck.transform.position = new Vector3(25, 0, 0);
+        Level.Run(0.1f);
+        Assert.Equal(tankHealth, level.tankHealth.healthLeft);
+        Assert.Single(Level.Clones("TankRocket"));
     }
 
     [Fact]

@@ -39,7 +39,7 @@ public class WeaponTests
     public void HomingRocket_AimsAtTheNearerEnemy_SteersAfterAQuarterSecond_AndHitsIt()
     {
         level.truck.transform.position = new Vector3(60, 0, 40);
-        level.tank.transform.position = new Vector3(-80, 0, 60);
+        level.tank.transform.position = new Vector3(100, 0, 35);
         var rocket = Launch();
         Assert.Equal(level.truck, rocket.GetComponent<HomingMissile_Launcher>().target);
         Level.Run(0.1f);
@@ -64,6 +64,21 @@ public class WeaponTests
         Assert.Null(rocket.GetComponent<HomingMissile_Launcher>().target);
         Assert.Equal(1, rocket.transform.forward.z, 0.001);
         Assert.Equal(0, rocket.transform.position.x);
+    }
+
+    [Fact]
+    public void HomingRocket_DamagesAnEnemyThatHasOnlyHitPoints()
+    {
+        level.truck.SetActive(false);
+        level.tank.SetActive(false);
+        var soldier = new GameObject("Soldier") { tag = "Enemy" };
+        soldier.transform.position = new Vector3(0, 0, 40);
+        soldier.AddComponent<Collider>();
+        var hitPoints = soldier.AddComponent<CharacterDamage>();
+        hitPoints.hitPoints = 300;
+        Launch();
+        Level.Run(1);
+        Assert.InRange(hitPoints.hitPoints, 100, 200);
     }
 
     [Fact]
