@@ -23,7 +23,7 @@ public class CarHealthExtension : MonoBehaviour
 				
 				// The player check comes first, so the player never explodes; the level fail call
 				// repeats on every hit at or below zero.
-				if(healthLeft <= 0 && transform.gameObject.transform.CompareTag("Player"))
+				if(healthLeft <= 0 && CompareTag("Player"))
 				{
 						Gameplay_Script_Handler.gsh.level_fail_dailoug();
 				}
@@ -32,7 +32,7 @@ public class CarHealthExtension : MonoBehaviour
 						// The object lives two more seconds after this, so the flag stops later
 						// hits from exploding it again.
 						once=false;
-						GameObject _explosion=Instantiate(explosion,transform.position,transform.rotation)as GameObject;
+						GameObject _explosion=Instantiate(explosion,transform.position,transform.rotation);
 						GetComponent<AudioSource>().Play();
 						
 						Destroy(_explosion,5);

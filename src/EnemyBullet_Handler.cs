@@ -10,7 +10,7 @@ public class EnemyBullet_Handler : MonoBehaviour
 		void Update ()
 		{
 				// Moves three units per frame, so the bullet's speed depends on the frame rate.
-				transform.position += (3) * transform.forward;     //	transform.forward is a vector that contains direction the gameobject is travelling
+				transform.position += 3 * transform.forward;     //	transform.forward is a vector that contains direction the gameobject is travelling
 				
 		}
 		void OnTriggerEnter(Collider col)
@@ -26,7 +26,7 @@ public class EnemyBullet_Handler : MonoBehaviour
 		
 		IEnumerator delayedDestory()
 		{
-				GameObject temp=Instantiate(simpleExplosion,transform.position,transform.rotation)as GameObject;
+				GameObject temp=Instantiate(simpleExplosion,transform.position,transform.rotation);
 				
 				
 				// The bullet is hidden rather than destroyed, so this coroutine lives on to remove

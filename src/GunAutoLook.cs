@@ -60,7 +60,7 @@ public class GunAutoLook : MonoBehaviour
     void OnTriggerStay(Collider other)
     {
         float healthOfOtherObject = 0;
-        if (other.gameObject.tag == "Enemy" && transform.gameObject.tag == "EnemyRange")
+        if (other.gameObject.tag == "Enemy" && gameObject.tag == "EnemyRange")
         {
 
             MiniGun.transform.LookAt(other.transform);

@@ -102,7 +102,7 @@ public class HomingMissile_Launcher : MonoBehaviour
         if (col.transform.CompareTag("Enemy"))
         {
 
-            ApplyDamage(col.transform.gameObject);
+            ApplyDamage(col.gameObject);
             CreateExplosion();
         }
         else
@@ -137,7 +137,7 @@ public class HomingMissile_Launcher : MonoBehaviour
     }
     void CreateExplosion()
     {
-        GameObject eff = (GameObject)Instantiate(explosion, transform.position, transform.rotation);
+        GameObject eff = Instantiate(explosion, transform.position, transform.rotation);
         GetComponent<AudioSource>().Play();
 
         // The rocket is hidden and stops colliding instead of being destroyed so its explosion

@@ -19,9 +19,9 @@ public class LaunchRocketAT_Player : MonoBehaviour
         if (lookAt_Target)
         {
 
-            Gameplay_Script_Handler.gsh.playerRobot.transform.parent.GetChild(0).transform.LookAt(
+            Gameplay_Script_Handler.gsh.playerRobot.transform.parent.GetChild(0).LookAt(
                                        Gameplay_Script_Handler.gsh.totalLevels[2].transform.GetChild(2).GetChild(
-                                                                                                           0).transform);
+                                                                                                           0));
         }
     }
     void OnTriggerEnter(Collider col)

@@ -54,7 +54,6 @@ public class MiniGun_FireScript_Handler2 : MonoBehaviour {
             instance = this;
         }
         pst=bulletTracer.GetComponent<ParticleSystem>();
-        var emission = pst.emission;
     }
 
     IEnumerator scanTarget()
