@@ -14,9 +14,9 @@ public class CarHealthExtension : MonoBehaviour
 		{
 				UpdateHealthBar ();
 		}
-		public void applyDamage(float temp)
+		public void applyDamage(float damage)
 		{
-				healthLeft -= temp;
+				healthLeft -= damage;
 				UpdateHealthBar ();
 				
 				

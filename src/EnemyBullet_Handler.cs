@@ -19,14 +19,14 @@ public class EnemyBullet_Handler : MonoBehaviour
 				{
 						once=true;
 						
-						StartCoroutine(delayedDestory());
+						StartCoroutine(delayedDestroy());
 						
 				}
 		}
 		
-		IEnumerator delayedDestory()
+		IEnumerator delayedDestroy()
 		{
-				GameObject temp=Instantiate(simpleExplosion,transform.position,transform.rotation);
+				GameObject explosion=Instantiate(simpleExplosion,transform.position,transform.rotation);
 				
 				
 				// The bullet is hidden rather than destroyed, so this coroutine lives on to remove
@@ -35,7 +35,7 @@ public class EnemyBullet_Handler : MonoBehaviour
 				
 				yield return new WaitForSeconds(4);
 				
-				Destroy(temp);
+				Destroy(explosion);
 				Destroy(this.gameObject);
 		}
 }

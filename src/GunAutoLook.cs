@@ -108,7 +108,7 @@ public class GunAutoLook : MonoBehaviour
             }
             if (MiniGunEnemy)
             {
-                Debug.Log("Value Of gunStartFiring in GunAotoLook is " + MiniGun_FireScript_Handler1.instance.gunStartFiring);
+                Debug.Log("Value Of gunStartFiring in GunAutoLook is " + MiniGun_FireScript_Handler1.instance.gunStartFiring);
 
                 if (MiniGun.transform.GetChild(4).GetComponent<MiniGun_FireScript_Handler1>().gunStartFiring)
                 {

@@ -12,7 +12,7 @@ public class HomingMissile_Launcher : MonoBehaviour
     public GameObject noTarget;
     public GameObject target;
     public GameObject[] enemiesInScene;
-    GameObject temp;
+    GameObject closestEnemy;
     public float velocity;
     public bool enemyFound;
 
@@ -88,10 +88,10 @@ public class HomingMissile_Launcher : MonoBehaviour
             if (enemy != null && Vector3.Distance(enemy.transform.position, transform.position) < closestDistance)
             {
                 closestDistance = Vector3.Distance(enemy.transform.position, transform.position);
-                temp = enemy;
+                closestEnemy = enemy;
             }
         }
-        return temp;
+        return closestEnemy;
     }
 
 

@@ -133,9 +133,9 @@ public class MiniGun_FireScript_Handler2 : MonoBehaviour {
         }
     }
 
-    public void fireButton_State(bool temp)
+    public void fireButton_State(bool fire)
     {
-        if(temp)
+        if(fire)
         {
             gunStartFiring = true;
         }

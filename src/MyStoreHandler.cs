@@ -76,12 +76,12 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 
     void OnEnable()
     {
-        ConsoliAds.onRewardedVideoAdShownEvent += rewardedAdCompleted2;
+        ConsoliAds.onRewardedVideoAdShownEvent += rewardedAdCompleted;
     }
 
     void OnDisable()
     {
-        ConsoliAds.onRewardedVideoAdShownEvent -= rewardedAdCompleted2;
+        ConsoliAds.onRewardedVideoAdShownEvent -= rewardedAdCompleted;
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
     }
 
     /// Function is called when User has watched Reward able Ads
-    private void rewardedAdCompleted2()
+    private void rewardedAdCompleted()
     {
         if (inMyStoreRewardedAds)
         {
