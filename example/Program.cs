@@ -1,6 +1,6 @@
 // The start: loads the menu and the level as their scenes would (Level), then plays through every
-// job, delivering the clicks, contacts and animation events that Unity would, and prints what the
-// player sees. What each job computes, the game's own scripts compute.
+// feature, delivering the clicks, contacts and animation events that Unity would, and prints what the
+// player sees. What each feature computes, the game's own scripts compute.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -70,7 +70,7 @@ public class HeroControllerExtension : MonoBehaviour
         Gameplay_Script_Handler.gsh.playerRobot.transform.GetChild(2).rotation = Gameplay_Script_Handler.gsh.playerRobot.transform.GetChild(1).rotation;
         Gameplay_Script_Handler.gsh.playerRobot.transform.GetChild(2).gameObject.SetActive(true);
         yield return new WaitForSeconds(3f);
-        Debug.Log(transform.gameObject.name + "Name Of This Object");
+        Debug.Log(gameObject.name + "Name Of This Object");
         Gameplay_Script_Handler.gsh.level_fail_dailoug();
         gameObject.SetActive(false);
 
